@@ -41,6 +41,15 @@ namespace UnityEngine
             gameObject.destroyed = true;
             gameObject.scene?.objects.Remove(gameObject);
         }
+
+        /// <summary>
+        /// The components of type T on the active objects of the loaded scene.
+        /// </summary>
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            var objects = SceneManager.GetActiveScene().objects.Where(o => o.activeSelf);
+            return objects.SelectMany(o => o.components.OfType<T>()).ToArray();
+        }
     }
 
     public class GameObject : Object
