@@ -97,6 +97,10 @@ public static class Program
         }
     }
 
+    public static T Find<T>() where T : Component => Object.FindObjectsOfType<T>()[0];
+
+    public static MonoBehaviour[] Paths() => Object.FindObjectsOfType<MonoBehaviour>().Where(b => b is TopPath or BottomPath).ToArray();
+
     /// <summary>
     /// One frame with a key held down, then one with it let go.
     /// </summary>
@@ -108,6 +112,17 @@ public static class Program
         Frames(1);
     }
 
+    /// <summary>
+    /// A fresh press of space; gives the velocity up, then sets it back to zero as gravity would.
+    /// </summary>
+    public static float Jump(BubbleScript bubble)
+    {
+        Press(KeyCode.Space);
+        float up = bubble.myrigidbody.velocity.y;
+        bubble.myrigidbody.velocity = new Vector2(0f, 0f);
+        return up;
+    }
+
     public static void Main()
     {
         Random.InitState(3); // So that a run repeats
@@ -115,87 +130,71 @@ public static class Program
         PlayPickups();
     }
 
-    static void PlayBubble()
+    static void PrintPaths()
     {
-        Load("Bubble");
-        Frames(2); // The spawners' paths, made in the first frame, start in the second
-        Print<TopPath>();
-        Print<BottomPath>();
-
-        var bubble = Object.FindObjectsOfType<BubbleScript>()[0];
-        var body = bubble.myrigidbody;
-        var ground = Object.FindObjectsOfType<PathMovement>()[0].gameObject;
-        bubble.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(ground));
-        Input.SetKey(KeyCode.Space, true);
-        for (int i = 0; i < 3; i++)
-        {
-            body.velocity = new Vector2(0f, 0f); // As gravity would
-            Frames(1);
-            Console.WriteLine($"On Ground, space held: velocity y {body.velocity.y}");
-        }
-        Input.SetKey(KeyCode.Space, false);
-        bubble.gameObject.SendMessage("OnCollisionExit2D", new Collision2D(ground));
-        Jump(body, "Left the ground, press 1");
-        Jump(body, "In the air, press 2");
-        Jump(body, "In the air, press 3");
-
-        var paths = Object.FindObjectsOfType<TopPath>().Select(p => p.gameObject)
-            .Concat(Object.FindObjectsOfType<BottomPath>().Select(p => p.gameObject)).ToList();
-        foreach (var tag in new[] { "Obstacle", "Path" })
-        {
-            var path = paths.First(p => p.CompareTag(tag));
-            bubble.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(path));
-            bubble.gameObject.SendMessage("OnCollisionExit2D", new Collision2D(path));
-            Jump(body, $"Landed on {path.name} ({tag}), then in the air");
-        }
-
-        Press(KeyCode.C);
-        Console.WriteLine($"C: bubble colour {bubble.GetComponent<SpriteRenderer>().color}");
-        Press(KeyCode.C);
-        Console.WriteLine($"C again: bubble colour {bubble.GetComponent<SpriteRenderer>().color}");
-
-        bubble.transform.position = new Vector3(-9f, 0f, 0f);
-        Frames(1);
-        Console.WriteLine($"Pushed to x -9: bubble at {bubble.transform.position}");
-
-        Frames(250);
-        Console.WriteLine($"After 5 s: Ground {(ground.transform.position.x < -20f ? "gone" : "still there")}, {Object.FindObjectsOfType<TopPath>().Length} top and {Object.FindObjectsOfType<BottomPath>().Length} bottom paths");
-        Print<TopPath>();
-
-        var endTrigger = Object.FindObjectsOfType<EndTriggerScript>()[0];
-        endTrigger.gameObject.SendMessage("OnTriggerEnter2D", bubble.GetComponent<Collider2D>());
-        var first = Object.FindObjectsOfType<TopPath>()[0].transform;
-        float x = first.position.x;
-        Frames(10);
-        Console.WriteLine($"Bubble in EndTrigger: game over screen shown {endTrigger.gameOverScreen.activeSelf}, timeScale {Time.timeScale}, a path at x {x:0.##} stays at {first.position.x:0.##}");
-
-        endTrigger.RestartGame();
-        var fresh = Object.FindObjectsOfType<BubbleScript>()[0];
-        Console.WriteLine($"RestartGame: timeScale {Time.timeScale}, scene {SceneManager.GetActiveScene().name} anew, fresh bubble {fresh != bubble}, paths {Object.FindObjectsOfType<TopPath>().Length}");
-    }
-
-    /// <summary>
-    /// A fresh press of space, then velocity set back to zero as gravity would.
-    /// </summary>
-    static void Jump(Rigidbody2D body, string step)
-    {
-        Press(KeyCode.Space);
-        Console.WriteLine($"{step}: velocity y {body.velocity.y}");
-        body.velocity = new Vector2(0f, 0f);
-    }
-
-    static void Print<T>() where T : MonoBehaviour
-    {
-        foreach (var path in Object.FindObjectsOfType<T>())
+        foreach (var path in Paths())
         {
             Console.WriteLine($"{path.gameObject.name} at {path.transform.position}: {path.GetComponent<SpriteRenderer>().color}, {path.gameObject.tag}");
         }
     }
 
+    static void PlayBubble()
+    {
+        Load("Bubble");
+        Frames(2); // The spawners' paths, made in the first frame, start in the second
+        PrintPaths();
+
+        var bubble = Find<BubbleScript>();
+        var ground = Find<PathMovement>().gameObject;
+        bubble.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(ground));
+        Input.SetKey(KeyCode.Space, true);
+        for (int i = 0; i < 3; i++)
+        {
+            bubble.myrigidbody.velocity = new Vector2(0f, 0f);
+            Frames(1);
+            Console.WriteLine($"On Ground, space held: velocity y {bubble.myrigidbody.velocity.y}");
+        }
+        Input.SetKey(KeyCode.Space, false);
+        bubble.gameObject.SendMessage("OnCollisionExit2D", new Collision2D(ground));
+        for (int i = 1; i <= 3; i++)
+        {
+            Console.WriteLine($"In the air, press {i}: velocity y {Jump(bubble)}");
+        }
+        foreach (var tag in new[] { "Obstacle", "Path" })
+        {
+            var path = Paths().First(p => p.gameObject.CompareTag(tag)).gameObject;
+            bubble.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(path));
+            bubble.gameObject.SendMessage("OnCollisionExit2D", new Collision2D(path));
+            Console.WriteLine($"Landed on {path.name} ({tag}), then a press in the air: velocity y {Jump(bubble)}");
+        }
+
+        for (int i = 0; i < 2; i++)
+        {
+            Press(KeyCode.C);
+            Console.WriteLine($"C: bubble colour {bubble.GetComponent<SpriteRenderer>().color}");
+        }
+        bubble.transform.position = new Vector3(-9f, 0f, 0f);
+        Frames(1);
+        Console.WriteLine($"Pushed to x -9: bubble at {bubble.transform.position}");
+
+        Frames(250);
+        Console.WriteLine($"5 s later: Ground gone {Object.FindObjectsOfType<PathMovement>().Length == 0}, paths:");
+        PrintPaths();
+
+        var endTrigger = Find<EndTriggerScript>();
+        endTrigger.gameObject.SendMessage("OnTriggerEnter2D", bubble.GetComponent<Collider2D>());
+        Frames(10);
+        Console.WriteLine($"Bubble in EndTrigger: game over screen shown {endTrigger.gameOverScreen.activeSelf}, timeScale {Time.timeScale}, paths 10 frames later:");
+        PrintPaths();
+
+        endTrigger.RestartGame();
+        Console.WriteLine($"RestartGame: timeScale {Time.timeScale}, scene {SceneManager.GetActiveScene().name} anew, fresh bubble {Find<BubbleScript>() != bubble}, paths {Paths().Length}");
+    }
+
     static void PlayPickups()
     {
         Load("Pickups");
-        var player = Object.FindObjectsOfType<PlayerController>()[0];
+        var player = Find<PlayerController>();
         var pickUps = Object.FindObjectsOfType<Rotator>();
         Input.SetAxis("Horizontal", 1f);
         Input.SetAxis("Vertical", 0.5f);

@@ -9,8 +9,6 @@ namespace UnityEngine
 {
     public class Object
     {
-        internal bool destroyed;
-
         /// <summary>
         /// A copy of the object and of each of its components with their field values, at position,
         /// in the loaded scene.
@@ -36,11 +34,7 @@ namespace UnityEngine
         /// <summary>
         /// Takes the object out of its scene; it is never updated again.
         /// </summary>
-        public static void Destroy(GameObject gameObject)
-        {
-            gameObject.destroyed = true;
-            gameObject.scene?.objects.Remove(gameObject);
-        }
+        public static void Destroy(GameObject gameObject) => gameObject.scene?.objects.Remove(gameObject);
 
         /// <summary>
         /// The components of type T on the active objects of the loaded scene.
@@ -127,11 +121,7 @@ namespace UnityEngine
         public Vector3 position;
         public Vector3 eulerAngles;
 
-        public void Rotate(Vector3 eulers)
-        {
-            var sum = eulerAngles + eulers;
-            eulerAngles = new Vector3(sum.x % 360f, sum.y % 360f, sum.z % 360f);
-        }
+        public void Rotate(Vector3 eulers) => eulerAngles += eulers;
     }
 
     public class SpriteRenderer : Component
@@ -171,7 +161,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Made by the start, which hands collisions on; other is the object collided with.
+    /// Made by the start, which hands collisions on.
     /// </summary>
     public class Collision2D
     {
@@ -196,17 +186,15 @@ namespace UnityEngine
                 {
                     foreach (var behaviour in gameObject.components.OfType<MonoBehaviour>().ToList())
                     {
-                        if (gameObject.destroyed || !gameObject.activeSelf || gameObject.scene != SceneManager.GetActiveScene())
+                        // Out of the scene or inactive since the copy was made
+                        if (!scene.objects.Contains(gameObject) || !gameObject.activeSelf)
                         {
                             break;
                         }
-                        if (step == "Start" && !behaviour.started)
+                        // Start once, before the first FixedUpdate and Update
+                        if (behaviour.started != (step == "Start"))
                         {
                             behaviour.started = true;
-                            behaviour.Call(step);
-                        }
-                        else if (step != "Start" && behaviour.started)
-                        {
                             behaviour.Call(step);
                         }
                     }
