@@ -29,10 +29,7 @@ namespace UnityEngine.SceneManagement
         /// </summary>
         public static void LoadScene(string sceneName)
         {
-            foreach (var gameObject in active?.objects.ToArray() ?? Array.Empty<GameObject>())
-            {
-                Object.Destroy(gameObject);
-            }
+            active?.objects.Clear();
             active = new Scene(sceneName);
             builders[sceneName]();
         }
