@@ -123,6 +123,15 @@ public static class Program
         return up;
     }
 
+    /// <summary>
+    /// The bubble lands on an object and leaves it again.
+    /// </summary>
+    public static void Land(BubbleScript bubble, GameObject on)
+    {
+        bubble.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(on));
+        bubble.gameObject.SendMessage("OnCollisionExit2D", new Collision2D(on));
+    }
+
     public static void Main()
     {
         Random.InitState(3); // So that a run repeats
@@ -163,8 +172,7 @@ public static class Program
         foreach (var tag in new[] { "Obstacle", "Path" })
         {
             var path = Paths().First(p => p.gameObject.CompareTag(tag)).gameObject;
-            bubble.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(path));
-            bubble.gameObject.SendMessage("OnCollisionExit2D", new Collision2D(path));
+            Land(bubble, path);
             Console.WriteLine($"Landed on {path.name} ({tag}), then a press in the air: velocity y {Jump(bubble)}");
         }
 

@@ -42,12 +42,6 @@ public class BubbleTests : SceneTests
 
     float[] Jumps(int count) => Enumerable.Range(0, count).Select(_ => Program.Jump(bubble)).ToArray();
 
-    void Land(GameObject on)
-    {
-        bubble.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(on));
-        bubble.gameObject.SendMessage("OnCollisionExit2D", new Collision2D(on));
-    }
-
     [Fact]
     public void PathsTakeAColourAndItsTagThenScrollLeftUntilPastMinusTwenty()
     {
@@ -142,9 +136,9 @@ public class BubbleTests : SceneTests
         Input.SetKey(KeyCode.Space, false);
         Program.Frames(1);
         Assert.Equal(new[] { 15f, 0f }, Jumps(2));
-        Land(new GameObject("Black") { tag = "Obstacle" });
+        Program.Land(bubble, new GameObject("Black") { tag = "Obstacle" });
         Assert.Equal(new[] { 0f }, Jumps(1));
-        Land(ground);
+        Program.Land(bubble, ground);
         Assert.Equal(new[] { 15f, 15f, 0f }, Jumps(3));
     }
 
