@@ -164,6 +164,7 @@ public static class Program
             Console.WriteLine($"On Ground, space held: velocity y {bubble.myrigidbody.velocity.y}");
         }
         Input.SetKey(KeyCode.Space, false);
+        Frames(1); // Let go for a frame, so the next press is a fresh one
         bubble.gameObject.SendMessage("OnCollisionExit2D", new Collision2D(ground));
         for (int i = 1; i <= 3; i++)
         {

@@ -39,6 +39,7 @@ public class BubbleScript : MonoBehaviour
         {
             if (isGrounded)
             {
+                isHoldingSpace = true; // A hold that lasts past lift-off is no fresh press in the air
                 myrigidbody.velocity = Vector2.up * upwardSpeed; // Goes up when space is pressed
             }
             else if (keyPressCount < maxKeyPressesInAir && !isHoldingSpace)

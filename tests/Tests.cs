@@ -110,7 +110,7 @@ public class BubbleTests : SceneTests
     }
 
     [Fact]
-    public void SpaceOnAPathLiftsEveryFrameInTheAirOnlyFreshPressesUpToTheLimit()
+    public void SpaceOnAPathLiftsEveryFrameInTheAirOnlyFreshPressesUpToTheLimitHeldOnLiftOffIsNoPress()
     {
         bubble.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(ground));
         Input.SetKey(KeyCode.Space, true);
@@ -120,8 +120,12 @@ public class BubbleTests : SceneTests
             Program.Frames(1);
             Assert.Equal(15f, bubble.myrigidbody.velocity.y);
         }
-        Input.SetKey(KeyCode.Space, false);
         bubble.gameObject.SendMessage("OnCollisionExit2D", new Collision2D(ground));
+        bubble.myrigidbody.velocity = new Vector2(0f, 0f);
+        Program.Frames(1); // Still held as it lifts off: no air press used up
+        Input.SetKey(KeyCode.Space, false);
+        Program.Frames(1);
+        Assert.Equal(0f, bubble.myrigidbody.velocity.y);
         Assert.Equal(new[] { 15f, 15f, 0f }, Jumps(3));
     }
 
